@@ -1,0 +1,38 @@
+using System.Collections;
+using UnityEngine;
+
+public class Fps : MonoBehaviour
+{
+    float count;
+    string label = string.Empty;
+
+    /// <summary>
+    /// While timeScale is 1, it samples one frame's 1/deltaTime after 0.1 s; a deltaTime of 0.02
+    /// gives "FPS :50". Otherwise it shows "Pause". The loop repeats after 0.5 s.
+    /// </summary>
+    private IEnumerator Start()
+    {
+        GUI.depth = 2;
+
+        while (true)
+        {
+            if (Time.timeScale == 1)
+            {
+                yield return new WaitForSeconds(0.1f);
+                count = (1 / Time.deltaTime);
+                label = "FPS :" + (Mathf.Round(count));
+            }
+            else
+            {
+                label = "Pause";
+            }
+
+            yield return new WaitForSeconds(0.5f);
+        }
+    }
+
+    void OnGUI()
+    {
+        GUI.Label(new Rect(5, 40, 100, 25), label);
+    }
+}

@@ -1,0 +1,69 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+
+public class SelectLevel_Panel : MonoBehaviour {
+
+    private GameObject GoAds;
+    private GoogleMobileAdsDemoScript GMADS;
+
+    void OnEnable() {
+
+        GoogleMobileAdsDemoScript.Instance.LogScreen("Level_Screen");
+    }
+
+    void Start() {
+
+        GoAds = GameObject.Find("Ads");
+
+        if (GoAds)
+            GMADS = GoAds.GetComponent<GoogleMobileAdsDemoScript>();
+
+        showBannerAds();
+    }
+
+    public void Level_Click() {
+
+        // Map_Unlock holds the highest unlocked level count; the snapped button id is zero-based,
+        // so +1 gives the level number.
+        if (PlayerPrefs.GetInt("Map_Unlock") >= SnapScrolling.instance.SelectedButtonID + 1) {
+
+            // Uses the Level key and Loading scene, unlike LevelPanel, which uses LevelNo and
+            // Load.
+            PlayerPrefs.SetInt("Level", SnapScrolling.instance.SelectedButtonID + 1);
+            SceneManager.LoadScene("Loading");
+
+        }
+    }
+
+    public void BackLevelClick() {
+        UIManager.Instance.ClickSoundPlay();
+        if (GMADS) {
+            GMADS.ShowBanner();
+            GMADS.HideBannerBottom();
+        }
+        UIManager.Instance.uiAnimationClip.Play("SelectLevelOut");
+        StartCoroutine("ModeSelectInPlay");
+
+        GoogleMobileAdsDemoScript.Instance.LogEvent("Level_Panel", "Clicked", "Back", 1);
+    }
+
+    void showBannerAds() {
+        // The banner is moved to the bottom while this panel is open and moved back in
+        // BackLevelClick.
+        if (GMADS) {
+            GMADS.HideBanner();
+            GMADS.ShowBannerBottom();
+        }
+    }
+
+    IEnumerator ModeSelectInPlay() {
+        yield return new WaitWhile(() => UIManager.Instance.uiAnimationClip.IsPlaying("SelectLevelOut"));
+        UIManager.Instance.selectMode.Open();
+        UIManager.Instance.selectLevel.Close();
+        UIManager.Instance.uiAnimationClip.Play("modeIn");
+        // An interstitial is requested each time the player backs out to mode select.
+        GoogleMobileAdsDemoScript.Instance.Show_I();
+    }
+
+}
