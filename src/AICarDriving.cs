@@ -37,6 +37,9 @@ public partial class AICarDriving : MonoBehaviour
     public bool IsRunnable;
     int DefaultValue;
     float resetTime = 5;
+    Vector3 myoldPostion;
+    Quaternion myoldRotation;
+    Vector3 MyLastPosition;
 
     bool Reset = true;
 

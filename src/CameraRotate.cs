@@ -5,6 +5,8 @@ using UnityEngine;
 public partial class CameraRotate : MonoBehaviour
 {
     bool isTrigger = true;
+    public Vector3[] possition;
+    public Vector3[] rotation;
     void Start()
     {
         StartCoroutine("callDellay");

@@ -53,6 +53,10 @@ public partial class GameManager : Singleton<GameManager>
     /// Indexed by levelNo - 1, so it needs at least one entry per level that can be played.
     /// </summary>
     public int[] levelWiseTime;
+    public Vector3[] Truck_Position;
+    public Vector3[] Truck_Rotation;
+    public Vector3[] Trolly_Position;
+    public Vector3[] Trolly_Rotation;
     public float timerCounter;
     public TimeSpan timeSpan;
 

@@ -17,6 +17,7 @@ public partial class RotateCamera : MonoBehaviour {
 
 	public float smoothedOrbitX , smoothedOrbitY;
 	public float orbitX , orbitY;
+	Quaternion orbitRotation;
 
 	public float rotatespeed = 5f;
 
