@@ -179,9 +179,9 @@ quit";
 
     static float Number(string s) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0;
 
-    GameObject Find(string name)
+    GameObject Find(string name, Func<GameObject, bool> fits = null)
     {
-        GameObject g = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
+        GameObject g = new[] { name, name + "(Clone)" }.Select(n => Engine.Live().FirstOrDefault(o => o.name == n && (fits == null || fits(o)))).FirstOrDefault(o => o != null);
         if (g == null)
             output.WriteLine("no active object named " + name);
         return g;
@@ -213,7 +213,7 @@ quit";
 
     void Click(string name)
     {
-        Button button = Find(name)?.GetComponent<Button>();
+        Button button = Find(name, g => g.GetComponent<Button>() != null)?.GetComponent<Button>();
         if (button == null)
             output.WriteLine("no button " + name);
         else if (!button.interactable)
@@ -229,7 +229,7 @@ quit";
             point = new Vector3(Number(w[1]), Number(w[2]), 1);
         else
         {
-            GameObject g = Find(w[1]);
+            GameObject g = Find(w[1], o => o.GetComponent<Collider>() != null);
             if (g == null)
                 return;
             point = Camera.main.WorldToScreenPoint(g.transform.position);
@@ -298,28 +298,31 @@ quit";
 
     static bool Shows(Behaviour b) => b is Text || b is Image || b is RawImage;
 
-    static string Content(GameObject g)
-    {
-        string s = string.Concat(g.GetComponentsInChildren<Behaviour>().Where(b => b.gameObject == g).Select(b =>
-            b is Text t ? " \"" + t.text + "\"" :
-            b is Image i ? " fill " + i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) :
-            b is RawImage r ? " [" + r.texture?.name + "]" :
-            b is Button button && !button.interactable ? " (not interactable)" : ""));
-        return g.name + s;
-    }
+    static string Content(GameObject g) => string.Concat(g.GetComponentsInChildren<Behaviour>().Where(b => b.gameObject == g).Select(b =>
+        b is Text t ? " \"" + t.text + "\"" :
+        b is Image i ? " fill " + i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) :
+        b is RawImage r ? " [" + r.texture?.name + "]" :
+        b is Button button && !button.interactable ? " (not interactable)" : ""));
+
+    static Transform[] Kids(GameObject g) => g.transform.Cast<Transform>().Where(k => k.gameObject.activeSelf).ToArray();
 
     void Print(GameObject g, int depth)
     {
-        string line = new string(' ', depth * 2) + Content(g);
-        Transform[] kids = g.transform.Cast<Transform>().Where(k => k.gameObject.activeSelf).ToArray();
+        string line = new string(' ', depth * 2) + g.name + Content(g);
         // A button shows its children on its own line, as the level buttons do.
         if (g.GetComponent<Button>() != null)
         {
-            output.WriteLine(line + string.Concat(kids.Select(k => ", " + Content(k.gameObject))));
+            output.WriteLine(line + string.Concat(Kids(g).Select(k => ", " + k.name + Content(k.gameObject))));
             return;
         }
         output.WriteLine(line);
-        foreach (Transform k in kids)
-            Print(k.gameObject, depth + 1);
+        // Leaves that show the same, such as a row of locks, share one line.
+        foreach (var same in Kids(g).GroupBy(k => k.childCount == 0 && k.GetComponent<Button>() == null ? Content(k.gameObject) : k.GetHashCode().ToString()))
+        {
+            if (same.Count() > 1)
+                output.WriteLine(new string(' ', depth * 2 + 2) + string.Join(", ", same.Select(k => k.name)) + same.Key);
+            else
+                Print(same.First().gameObject, depth + 1);
+        }
     }
 }

@@ -362,7 +362,7 @@ public static class Scenes
         float z = 200 * (n - 1);
         GameObject obstacles = Go("Obstacle" + n, null);
         for (int i = 1; i <= 2; i++)
-            Box(Place(Go("Obstacle" + i, obstacles.transform, tag: "Obstacle"), 5, 0, z + 50 * i), 2, 2, 2);
+            Box(Place(Go("Block" + i, obstacles.transform, tag: "Obstacle"), 5, 0, z + 50 * i), 2, 2, 2);
 
         GameObject checkpoints = Go("CheckPointLevel" + n, null);
         for (int i = 1; mode == "LevelMode" && i <= 3; i++)

@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game afresh through the host, as its README start does, and plays it with
+/// the host's typed commands; a script error that Unity would only log fails the test.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly StringWriter output = new StringWriter();
+    protected readonly Session session;
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        session = new Session(output);
+    }
+
+    protected void Do(params string[] lines) => session.Do(lines);
+
+    protected static int Int(string key) => PlayerPrefs.GetInt(key);
+
+    protected static GameObject Find(string name) => GameObject.Find(name);
+
+    public void Dispose() => Assert.Empty(Engine.errors);
+}
