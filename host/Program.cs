@@ -283,8 +283,11 @@ quit";
     void Screen()
     {
         output.WriteLine("scene " + Engine.scene + (Time.timeScale == 0 ? " (paused)" : ""));
-        foreach (GameObject root in Engine.Roots().Where(r => r.activeSelf && r.GetComponentsInChildren<Behaviour>().Any(Shows)))
+        foreach (GameObject root in Engine.Roots().Where(r => r.activeSelf && Tree(r).Any(g => g.GetComponent<Text>() != null)))
             Print(root, 0);
+        if (SnapScrolling.instance != null && SnapScrolling.instance.gameObject.activeInHierarchy)
+            output.WriteLine("carousel centred on level " + (SnapScrolling.instance.SelectedButtonID + 1));
+        output.WriteLine("touchable: " + string.Join(", ", Engine.Live().Where(g => g.GetComponent<Collider>() != null).Select(g => g.name)));
         if (ArrowIndication.Instance != null && ArrowIndication.Instance.targetOBJ != null)
             output.WriteLine("arrow points at " + ArrowIndication.Instance.targetOBJ.name);
         if (RCC_Camera.Instance != null)
@@ -296,7 +299,7 @@ quit";
         Engine.events.Clear();
     }
 
-    static bool Shows(Behaviour b) => b is Text || b is Image || b is RawImage;
+    static IEnumerable<GameObject> Tree(GameObject g) => new[] { g }.Concat(g.transform.Cast<Transform>().SelectMany(k => Tree(k.gameObject)));
 
     static string Content(GameObject g) => string.Concat(g.GetComponentsInChildren<Behaviour>().Where(b => b.gameObject == g).Select(b =>
         b is Text t ? " \"" + t.text + "\"" :
@@ -317,7 +320,7 @@ quit";
         }
         output.WriteLine(line);
         // Leaves that show the same, such as a row of locks, share one line.
-        foreach (var same in Kids(g).GroupBy(k => k.childCount == 0 && k.GetComponent<Button>() == null ? Content(k.gameObject) : k.GetHashCode().ToString()))
+        foreach (var same in Kids(g).GroupBy(k => k.childCount == 0 && k.GetComponent<Button>() == null && Content(k.gameObject) != "" ? Content(k.gameObject) : k.GetHashCode().ToString()))
         {
             if (same.Count() > 1)
                 output.WriteLine(new string(' ', depth * 2 + 2) + string.Join(", ", same.Select(k => k.name)) + same.Key);

@@ -8,7 +8,8 @@ public class Fps : MonoBehaviour
 
     /// <summary>
     /// While timeScale is 1, it samples one frame's 1/deltaTime after 0.1 s; a deltaTime of 0.02
-    /// gives "FPS :50". Otherwise it shows "Pause". The loop repeats after 0.5 s.
+    /// gives "FPS :50". Otherwise it shows "Pause". The loop repeats after 0.5 s. The waits are in
+    /// real time, so the loop goes on while a pause holds timeScale at 0.
     /// </summary>
     private IEnumerator Start()
     {
@@ -18,7 +19,7 @@ public class Fps : MonoBehaviour
         {
             if (Time.timeScale == 1)
             {
-                yield return new WaitForSeconds(0.1f);
+                yield return new WaitForSecondsRealtime(0.1f);
                 count = (1 / Time.deltaTime);
                 label = "FPS :" + (Mathf.Round(count));
             }
@@ -27,7 +28,7 @@ public class Fps : MonoBehaviour
                 label = "Pause";
             }
 
-            yield return new WaitForSeconds(0.5f);
+            yield return new WaitForSecondsRealtime(0.5f);
         }
     }
 

@@ -41,7 +41,7 @@ public partial class GameManager : Singleton<GameManager>
     #endregion
     #region Private Members
 
-    int previousModeLevel;
+    static int previousModeLevel;
     int levelNo;
     int score;
     double totalChips;

@@ -46,10 +46,8 @@ public class PausePanel : Singleton<PausePanel> {
         StartCoroutine("PauseAnimationWait");
     }
 
-    /// <summary>
-    /// Unlike resume, timeScale is not reset here.
-    /// </summary>
     public void OnPauseClose() {
+        Time.timeScale = 1;
         UIManagerPlayArea.Instance.ClickSoundPlay();
 
         UIManagerPlayArea.Instance.playAreaAlertAnimation.Play("PauseOut");

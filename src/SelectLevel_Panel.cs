@@ -24,14 +24,13 @@ public class SelectLevel_Panel : MonoBehaviour {
 
     public void Level_Click() {
 
-        // Map_Unlock holds the highest unlocked level count; the snapped button id is zero-based,
-        // so +1 gives the level number.
-        if (PlayerPrefs.GetInt("Map_Unlock") >= SnapScrolling.instance.SelectedButtonID + 1) {
+        // TotalLevelCompleted holds the highest unlocked level count; the snapped button id is
+        // zero-based, so +1 gives the level number.
+        if (PlayerPrefs.GetInt("TotalLevelCompleted") >= SnapScrolling.instance.SelectedButtonID + 1) {
 
-            // Uses the Level key and Loading scene, unlike LevelPanel, which uses LevelNo and
-            // Load.
-            PlayerPrefs.SetInt("Level", SnapScrolling.instance.SelectedButtonID + 1);
-            SceneManager.LoadScene("Loading");
+            // Saves LevelNo and loads Load, as LevelPanel does.
+            PlayerPrefs.SetInt("LevelNo", SnapScrolling.instance.SelectedButtonID + 1);
+            SceneManager.LoadScene("Load");
 
         }
     }

@@ -60,13 +60,14 @@ public class UIManagerPlayArea : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Continues the run after a crash with the life bar half full (0.5) and gives driving control
-	/// back.
+	/// Continues the run after a crash or lost cargo with the life bar half full (0.5) and gives
+	/// driving control back.
 	/// </summary>
 	public void GetLife()
 	{
 		MyExtension.Open(gamePlayPanel);
 		MyExtension.Close(gameCrashPanel); 
+		MyExtension.Close(gameOverPanel);
 		gamePlayPanel.lifeFillImage.fillAmount = 0.5f;
 		GameManager.Instance.IsGameStart = true;
 		GameManager.Instance.RCCV3.canControl = true;

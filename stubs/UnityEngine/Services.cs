@@ -15,6 +15,7 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float time { get; internal set; }
+        public static float unscaledTime { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float smoothDeltaTime => deltaTime;
     }
@@ -26,16 +27,31 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    /// <summary>Keeps a coroutine waiting, a frame at a time, while the predicate holds.</summary>
-    public sealed class WaitWhile : IEnumerator
+    /// <summary>A coroutine that yields one waits a frame at a time while keepWaiting holds.</summary>
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public void Reset() { }
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
     {
         readonly Func<bool> predicate;
 
         public WaitWhile(Func<bool> predicate) => this.predicate = predicate;
 
-        public object Current => null;
-        public bool MoveNext() => predicate();
-        public void Reset() { }
+        public override bool keepWaiting => predicate();
+    }
+
+    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly float end;
+
+        public WaitForSecondsRealtime(float time) => end = Time.unscaledTime + time - 1e-5f;
+
+        public override bool keepWaiting => Time.unscaledTime < end;
     }
 
     /// <summary>Ints and floats by key, 0 when missing, saved to the file the start names.</summary>
