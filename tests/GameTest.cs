@@ -12,11 +12,16 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter output = new StringWriter();
-    protected readonly Session session;
+    protected Session session;
 
-    protected GameTest()
+    protected GameTest() => Restart();
+
+    /// <summary>A fresh start with these ints already saved, as from an earlier play.</summary>
+    protected void Restart(params (string key, int value)[] saved)
     {
         Engine.Reset();
+        foreach (var (key, value) in saved)
+            PlayerPrefs.SetInt(key, value);
         session = new Session(output);
     }
 
