@@ -326,6 +326,7 @@ public static class Scenes
     static GameObject Truck(int n)
     {
         GameObject truck = Go("Truck" + n, null, tag: "Player");
+        Go("Body" + n, truck.transform);
         truck.AddComponent<RCC_CarControllerV3>();
         Rigidbody body = truck.AddComponent<Rigidbody>();
         Box(truck, 3, 3, 8);

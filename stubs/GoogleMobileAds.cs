@@ -34,7 +34,7 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        static readonly List<BannerView> shown = new List<BannerView>();
+        internal static readonly List<BannerView> shown = new List<BannerView>();
         readonly AdPosition position;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) => this.position = position;

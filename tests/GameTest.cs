@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,8 @@ public abstract class GameTest : IDisposable
     protected void Restart(params (string key, int value)[] saved)
     {
         Engine.Reset();
+        // A new start of the program also begins with the game's statics unset.
+        typeof(GameManager).GetField("previousModeLevel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         foreach (var (key, value) in saved)
             PlayerPrefs.SetInt(key, value);
         session = new Session(output);
