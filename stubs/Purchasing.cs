@@ -19,7 +19,6 @@ namespace UnityEngine.Purchasing
 
     public class Product
     {
-        public string id;
         public ProductMetadata metadata;
     }
 
@@ -31,7 +30,7 @@ namespace UnityEngine.Purchasing
 
         public static CodelessIAPStoreListener Instance { get; } = new CodelessIAPStoreListener();
 
-        public void AddProduct(string id, string price) => products[id] = new Product { id = id, metadata = new ProductMetadata { localizedPriceString = price } };
+        public void AddProduct(string id, string price) => products[id] = new Product { metadata = new ProductMetadata { localizedPriceString = price } };
 
         public Product GetProduct(string productID) => products.TryGetValue(productID, out Product p) ? p : null;
 

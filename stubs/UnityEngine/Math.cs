@@ -32,8 +32,6 @@ namespace UnityEngine
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 up => new Vector3(0, 1, 0);
         public float this[int i] => i == 0 ? x : i == 1 ? y : z;
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -162,8 +160,6 @@ namespace UnityEngine
 
         /// <summary>An int from min up to max, max left out.</summary>
         public static int Range(int min, int max) => min >= max ? min : random.Next(min, max);
-
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 
     public struct Rect
@@ -194,7 +190,5 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
-        public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 }

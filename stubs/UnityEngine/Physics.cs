@@ -105,7 +105,7 @@ namespace UnityEngine
                 if (near <= far && near < best)
                 {
                     best = near;
-                    hit = new RaycastHit { collider = c, distance = near, point = ray.origin + ray.direction * near };
+                    hit = new RaycastHit { collider = c };
                 }
             }
             return hit.collider != null;
