@@ -193,7 +193,7 @@ quit";
         if (g == null)
             return;
         string[] args = w.Skip(3).ToArray();
-        var call = g.GetComponentsInChildren<MonoBehaviour>().Where(b => b.gameObject == g)
+        var call = g.GetComponents<MonoBehaviour>()
             .Select(b => (b, m: b.GetType().GetMethods().FirstOrDefault(m => m.Name == w[2] && m.GetParameters().Length == args.Length)))
             .FirstOrDefault(c => c.m != null);
         if (call.m == null)
@@ -301,7 +301,7 @@ quit";
 
     static IEnumerable<GameObject> Tree(GameObject g) => new[] { g }.Concat(g.transform.Cast<Transform>().SelectMany(k => Tree(k.gameObject)));
 
-    static string Content(GameObject g) => string.Concat(g.GetComponentsInChildren<Behaviour>().Where(b => b.gameObject == g).Select(b =>
+    static string Content(GameObject g) => string.Concat(g.GetComponents<Behaviour>().Select(b =>
         b is Text t ? " \"" + t.text + "\"" :
         b is Image i ? " fill " + i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) :
         b is RawImage r ? " [" + r.texture?.name + "]" :

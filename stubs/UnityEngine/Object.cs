@@ -79,6 +79,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
         public T[] GetComponentsInChildren<T>() => Tree(this).SelectMany(g => g.components).OfType<T>().ToArray();
 
         static IEnumerable<GameObject> Tree(GameObject g) =>
