@@ -97,12 +97,44 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Offline, the scene's no-internet panel opens; with no rewarded ad ready (still loading, or
+    /// already shown), its try-again panel opens and a new ad is asked for. Nothing is paid then.
+    /// </summary>
     public void Show_R()
     {
-        if (rewarded != null && rewarded.CanShowAd())
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            OpenAlert(true);
+        }
+        else if (rewarded != null && rewarded.CanShowAd())
         {
             rewarded.Show(reward => GiveReward());
             RequestRewarded();
+        }
+        else
+        {
+            OpenAlert(false);
+            RequestRewarded();
+        }
+    }
+
+    /// <summary>
+    /// Opens the no-internet or try-again panel with its clip, in the menu when UIManager is
+    /// there, otherwise in the play area, as the panels pick the scene when they close.
+    /// </summary>
+    void OpenAlert(bool offline)
+    {
+        string clip = offline ? "NoInternetOpen" : "TryAgainOpen";
+        if (UIManager.Instance != null)
+        {
+            UIManager.Instance.uiAnimationClip.Play(clip);
+            (offline ? (MonoBehaviour)UIManager.Instance.noInternetPanel : UIManager.Instance.tryAgainPanel).Open();
+        }
+        else
+        {
+            UIManagerPlayArea.Instance.playAreaAlertAnimation.Play(clip);
+            (offline ? (MonoBehaviour)UIManagerPlayArea.Instance.noInternetPanel : UIManagerPlayArea.Instance.tryAgainPanel).Open();
         }
     }
 

@@ -1,6 +1,8 @@
-// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): no ad network. Every ad loads at
-// once; showing one is recorded in Engine.events, and a rewarded ad reports its reward on the next
-// frame, as the SDK answers from its own thread.
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): no ad network. Banners and
+// interstitials load at once; a rewarded ad's load answers half a second of real time after it is
+// asked, with an error and no ad if the device is offline then; an ad loaded earlier stays loaded.
+// Showing one is recorded in Engine.events, and a rewarded ad reports its reward on the next frame,
+// as the SDK answers from its own thread.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -72,7 +74,20 @@ namespace GoogleMobileAds.Api
     {
         bool shown;
 
-        public static void Load(string adUnitId, AdRequest request, Action<RewardedAd, LoadAdError> adLoadCallback) => adLoadCallback(new RewardedAd(), null);
+        public static void Load(string adUnitId, AdRequest request, Action<RewardedAd, LoadAdError> adLoadCallback)
+        {
+            float due = Time.unscaledTime + 0.5f - 1e-5f;
+            void Answer()
+            {
+                if (Time.unscaledTime < due)
+                    Engine.NextFrame(Answer);
+                else if (Application.internetReachability == NetworkReachability.NotReachable)
+                    adLoadCallback(null, new LoadAdError());
+                else
+                    adLoadCallback(new RewardedAd(), null);
+            }
+            Engine.NextFrame(Answer);
+        }
 
         public bool CanShowAd() => !shown;
 
