@@ -438,20 +438,61 @@ public class PlayTests : GameTest
         Assert.Equal(Vector3.one * 1000, moving.position);
     }
 
+    /// <summary>
+    /// A rewarded ad asked for that can't show: the panel opens with its clip and no ad plays; Back
+    /// closes it after its close clip.
+    /// </summary>
+    void Refused(string ask, MonoBehaviour panel, Animation clips, string clip)
+    {
+        Engine.events.Clear();
+        Do(ask);
+        Assert.True(panel.gameObject.activeSelf && clips.IsPlaying(clip + "Open"));
+        Do("wait 0.6", "tap " + panel.name + " BackClick");
+        Assert.True(panel.gameObject.activeSelf && clips.IsPlaying(clip + "Close"));
+        Do("wait 0.6");
+        Assert.False(panel.gameObject.activeSelf);
+        Assert.DoesNotContain("ad rewarded", Engine.events);
+    }
+
     [Fact]
-    public void G19_NoInternetTryAgainRate_CloseWithPlayAreaClips()
+    public void G19_RewardedAdOffline_NoInternet_NotReady_TryAgain_InBothScenes_RateCloses()
     {
         Level(1);
-        foreach (var (panel, close) in new (MonoBehaviour, string)[] { (Ui.noInternetPanel, "BackClick"), (Ui.tryAgainPanel, "BackClick"), (Ui.rateUsPanel, "LaterButton") })
-        {
-            panel.Open();
-            Do("tap " + panel.name + " " + close);
-            Assert.True(panel.gameObject.activeSelf);
-            Do("wait 0.6");
-            Assert.False(panel.gameObject.activeSelf);
-        }
+        string chance = "tap GameCrashPanel OnGetChanceClick";
+        string[] crash = Enumerable.Repeat("hit Truck_1 Block1", 10).ToArray();
+        Do(crash);
+        Do("offline");
+        Refused(chance, Ui.noInternetPanel, Ui.playAreaAlertAnimation, "NoInternet");
+        // Back online the ad pays; a crash right after it finds the next ad still loading.
+        Do("online", chance, "wait 0.1");
+        Do(crash);
+        Refused(chance, Ui.tryAgainPanel, Ui.playAreaAlertAnimation, "TryAgain");
+        Do(chance, "wait 0.1");
+        Assert.Equal(0.5f, Ui.gamePlayPanel.lifeFillImage.fillAmount);
+        // The next ad's load fails offline.
+        Do(crash);
+        Do("offline", "wait 0.6", "online");
+        Refused(chance, Ui.tryAgainPanel, Ui.playAreaAlertAnimation, "TryAgain");
+        Assert.True(Shown("GameCrashPanel"));
+        Ui.rateUsPanel.Open();
+        Do("tap RateUsPanel LaterButton");
+        Assert.True(Ui.rateUsPanel.gameObject.activeSelf);
+        Do("wait 0.6");
+        Assert.False(Ui.rateUsPanel.gameObject.activeSelf);
         Ui.rateUsPanel.Open();
         Do("tap RateUsPanel RateClick", "wait 0.6");
         Assert.True(Int("RateYes") == 1 && !Ui.rateUsPanel.gameObject.activeSelf);
+
+        Restart();
+        UIManager menu = UIManager.Instance;
+        Do("tap SplashPanel OnStartClick", "wait 1", "offline");
+        Refused("tap SelectTruckPanel OnIncreseMoney", menu.noInternetPanel, menu.uiAnimationClip, "NoInternet");
+        // Two quick taps of Increase money: the first pays, the second finds the next ad loading.
+        Do("online", "tap SelectTruckPanel OnIncreseMoney");
+        Refused("tap SelectTruckPanel OnIncreseMoney", menu.tryAgainPanel, menu.uiAnimationClip, "TryAgain");
+        Do("tap SelectTruckPanel OnIncreseMoney", "offline", "wait 0.6", "online");
+        Refused("tap SelectTruckPanel OnIncreseMoney", menu.tryAgainPanel, menu.uiAnimationClip, "TryAgain");
+        Do("tap SelectTruckPanel OnIncreseMoney", "wait 0.1");
+        Assert.Equal(300, Int("TotalEarnedMoney"));
     }
 }
