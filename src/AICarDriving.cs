@@ -282,6 +282,8 @@ public partial class AICarDriving : MonoBehaviour
         }
 
         MyLastPosition = transform.position;
+        // Checks again every resetTime seconds.
+        StartCoroutine("AccidentCheck");
     }
 
     public void brakeCar()
@@ -299,7 +301,7 @@ public partial class AICarDriving : MonoBehaviour
 
     /// <summary>
     /// The player or another AI car entering this trigger stops the car, and leaving it lets the
-    /// car run again. This is ignored while rewinding.
+    /// car run again unless it has passed its last waypoint. This is ignored while rewinding.
     /// </summary>
     public void OnTriggerEnter(Collider other)
     {
@@ -318,7 +320,7 @@ public partial class AICarDriving : MonoBehaviour
         {
             if (!isRewinding)
             {
-                IsRunnable = true;
+                IsRunnable = currentObj < Path.Count;
             }
         }
     }

@@ -363,6 +363,9 @@ public class PlayTests : GameTest
         Do("wait 0.1");
         Assert.True(car.IsRunnable && car.currentObj == 0);
         Assert.False(other.IsRunnable);
+        // A car that has stopped at its last waypoint stays stopped when the player leaves it.
+        Do("enter City_CarAI2 Truck_1", "leave City_CarAI2 Truck_1", "wait 0.1");
+        Assert.False(other.IsRunnable);
     }
 
     [Fact]
@@ -379,6 +382,9 @@ public class PlayTests : GameTest
         Do("wait 2");
         Assert.True(stuck.IsRunnable && stuck.currentObj == 0);
         Assert.Equal(3, moved.currentObj);
+        // Stuck later, it is reset at the next check.
+        Do("wait 5");
+        Assert.Equal(0, moved.currentObj);
     }
 
     [Fact]
