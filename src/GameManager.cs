@@ -245,8 +245,8 @@ public partial class GameManager : Singleton<GameManager>
                 UIManagerPlayArea.Instance.levelCompletePanel.Open();
                 UIManagerPlayArea.Instance.playAreaAlertAnimation.Play("LevelCompleteIn");
                 // Unlocks the next level only when the highest unlocked level was just cleared,
-                // and not past 24.
-                if (LevelNo == PlayerPrefs.GetInt("TotalLevelCompleted") && LevelNo + 1 < 25)
+                // and not past 25.
+                if (LevelNo == PlayerPrefs.GetInt("TotalLevelCompleted") && LevelNo + 1 <= 25)
                 {
                     PlayerPrefs.SetInt("TotalLevelCompleted", PlayerPrefs.GetInt("TotalLevelCompleted") + 1);
                 }

@@ -94,7 +94,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void G3_Finish_StarsByTimeLeft_BestTimeKept_UnlocksOnlyTheNewestUpTo24()
+    public void G3_Finish_StarsByTimeLeft_BestTimeKept_UnlocksOnlyTheNewestUpTo25()
     {
         Restart(("OneTimeCall123", 123), ("TotalLevelCompleted", 24));
         Level(24);
@@ -106,7 +106,7 @@ public class PlayTests : GameTest
             Assert.Equal(stars, Int("LevelStar24"));
             Do("tap LevelCompletePanel OnRetryButtonClick", "wait 1", "tap MissionPanel OkClick");
         }
-        Assert.Equal(24, Int("TotalLevelCompleted"));
+        Assert.Equal(25, Int("TotalLevelCompleted"));
         float best = PlayerPrefs.GetFloat("LevelTime24");
         Do("wait 2");
         Do(ToFinish);
@@ -116,6 +116,11 @@ public class PlayTests : GameTest
         Level(2);
         Do(ToFinish);
         Assert.Equal(3, Int("TotalLevelCompleted"));
+
+        Restart(("OneTimeCall123", 123), ("TotalLevelCompleted", 25));
+        Level(25);
+        Do(ToFinish);
+        Assert.Equal(25, Int("TotalLevelCompleted"));
     }
 
     [Fact]
