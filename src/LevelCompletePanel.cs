@@ -52,9 +52,8 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			{
 				moneyText.text = 100 + "$";
 				// Reward is base minus penalty times collisions, e.g. level 7 with 3 collisions
-				// pays 200 - 20*3 = 140; with 11 collisions it goes negative and lowers the
-				// balance.
-				earnedMoney = cutMoney1 * GameManager.Instance.totalCollision;
+				// pays 200 - 20*3 = 140; from 10 collisions on it pays nothing.
+				earnedMoney = Mathf.Min(cutMoney1 * GameManager.Instance.totalCollision, Money1);
 				earnedMoneyText.text = (Money1 - earnedMoney).ToString ();
 				FinalMoney = Money1 - earnedMoney;
 				PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -62,7 +61,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			else if (GameManager.Instance.LevelNo >= 6 && GameManager.Instance.LevelNo <= 10) 
 			{
 				moneyText.text = 200 + "$";
-				earnedMoney = cutMoney2 * GameManager.Instance.totalCollision;
+				earnedMoney = Mathf.Min(cutMoney2 * GameManager.Instance.totalCollision, Money2);
 				earnedMoneyText.text = (Money2 - earnedMoney).ToString ();
 				FinalMoney = Money2 - earnedMoney;
 				PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -70,7 +69,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			else if (GameManager.Instance.LevelNo >= 11 && GameManager.Instance.LevelNo <= 15) 
 			{
 				moneyText.text = 300 + "$";
-				earnedMoney = cutMoney3 * GameManager.Instance.totalCollision;
+				earnedMoney = Mathf.Min(cutMoney3 * GameManager.Instance.totalCollision, Money3);
 				earnedMoneyText.text = (Money3 - earnedMoney).ToString ();
 				FinalMoney = Money3 - earnedMoney;
 				PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -78,7 +77,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			else if (GameManager.Instance.LevelNo >= 16 && GameManager.Instance.LevelNo <= 20) 
 			{
 				moneyText.text = 400 + "$";
-				earnedMoney = cutMoney4 * GameManager.Instance.totalCollision;
+				earnedMoney = Mathf.Min(cutMoney4 * GameManager.Instance.totalCollision, Money4);
 				earnedMoneyText.text = (Money4 - earnedMoney).ToString ();
 				FinalMoney = Money4 - earnedMoney;
 				PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -86,7 +85,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			else if (GameManager.Instance.LevelNo >= 21 && GameManager.Instance.LevelNo <= 25) 
 			{
 				moneyText.text = 500 + "$";
-				earnedMoney = cutMoney5 * GameManager.Instance.totalCollision;
+				earnedMoney = Mathf.Min(cutMoney5 * GameManager.Instance.totalCollision, Money5);
 				earnedMoneyText.text = (Money5 - earnedMoney).ToString ();
 				FinalMoney = Money5 - earnedMoney;
 				PlayerPrefs.SetInt ("TotalEarnedMoney", PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -94,7 +93,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			else if (GameManager.Instance.LevelNo >= 26 && GameManager.Instance.LevelNo <= 30) 
 			{
 				moneyText.text = 600 + "$";
-				earnedMoney = cutMoney6 * GameManager.Instance.totalCollision;
+				earnedMoney = Mathf.Min(cutMoney6 * GameManager.Instance.totalCollision, Money6);
 				earnedMoneyText.text = (Money6 - earnedMoney).ToString ();
 				FinalMoney = Money6 - earnedMoney;
 				PlayerPrefs.SetInt ("TotalEarnedMoney", PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);

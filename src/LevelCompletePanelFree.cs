@@ -59,9 +59,9 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
 					// Over the limit the whole elapsed time is charged, not just the overrun: 250
-					// seconds in band one pays 100 - (int)75 = 25, and over about 333 seconds the
-					// result goes negative.
-					earnedMoney = (int)(cutMoney1 * GameManager.Instance.timerCounter);
+					// seconds in band one pays 100 - (int)75 = 25, and from about 333 seconds on it
+					// pays nothing.
+					earnedMoney = Mathf.Min((int)(cutMoney1 * GameManager.Instance.timerCounter), Money1);
 					earnedMoneyText.text = (Money1 - earnedMoney).ToString ();
 					FinalMoney = Money1 - earnedMoney;
 					PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -79,7 +79,7 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 			{
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = (int)(cutMoney2 * GameManager.Instance.timerCounter);
+					earnedMoney = Mathf.Min((int)(cutMoney2 * GameManager.Instance.timerCounter), Money2);
 					earnedMoneyText.text = (Money2 - earnedMoney).ToString ();
 					FinalMoney = Money2 - earnedMoney;
 					PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -95,7 +95,7 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 			{
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = (int)(cutMoney3 * GameManager.Instance.timerCounter);
+					earnedMoney = Mathf.Min((int)(cutMoney3 * GameManager.Instance.timerCounter), Money3);
 					earnedMoneyText.text = (Money3 - earnedMoney).ToString ();
 					FinalMoney = Money3 - earnedMoney;
 					PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -111,7 +111,7 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 			{
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = (int)(cutMoney4 * GameManager.Instance.timerCounter);
+					earnedMoney = Mathf.Min((int)(cutMoney4 * GameManager.Instance.timerCounter), Money4);
 					earnedMoneyText.text = (Money4 - earnedMoney).ToString ();
 					FinalMoney = Money4 - earnedMoney;
 					PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -127,7 +127,7 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 			{
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = (int)(cutMoney5 * GameManager.Instance.timerCounter);
+					earnedMoney = Mathf.Min((int)(cutMoney5 * GameManager.Instance.timerCounter), Money5);
 					earnedMoneyText.text = (Money5 - earnedMoney).ToString ();
 					FinalMoney = Money5 - earnedMoney;
 					PlayerPrefs.SetInt ("TotalEarnedMoney", PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
@@ -144,7 +144,7 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = (int)(cutMoney6 * GameManager.Instance.timerCounter);
+					earnedMoney = Mathf.Min((int)(cutMoney6 * GameManager.Instance.timerCounter), Money6);
 					earnedMoneyText.text = (Money6 - earnedMoney).ToString ();
 					FinalMoney = Money6 - earnedMoney;
 					PlayerPrefs.SetInt ("TotalEarnedMoney", PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);

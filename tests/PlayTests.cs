@@ -91,6 +91,15 @@ public class PlayTests : GameTest
         Assert.Equal("3", complete.collisionText.text);
         Assert.Equal(140, Int("TotalEarnedMoney"));
         Assert.Equal(1, Count("ad interstitial"));
+
+        // Past the reward's worth of collisions the level pays nothing.
+        Restart();
+        Level(1);
+        Do(Enumerable.Repeat("hit Truck_1 Block1", 10).ToArray());
+        Do("tap GameCrashPanel OnGetChanceClick", "wait 0.1");
+        Do(Enumerable.Repeat("hit Truck_1 Block1", 4).ToArray());
+        Do(ToFinish);
+        Assert.Equal(("0", 0), (Ui.levelCompletePanel.earnedMoneyText.text, Int("TotalEarnedMoney")));
     }
 
     [Fact]
@@ -303,6 +312,12 @@ public class PlayTests : GameTest
         Assert.Equal(100, Int("TotalEarnedMoney"));
         Do("tap LevelCompletePanelFree DoubleMoneyClick", "wait 0.1");
         Assert.Equal((200, "200"), (Int("TotalEarnedMoney"), free.earnedMoneyText.text));
+
+        // Far over the time limit it pays nothing.
+        Free(1);
+        Game.timerCounter = 400;
+        Do("enter Truck_1 Finish", "wait 0.5");
+        Assert.Equal(("0", 0), (Ui.levelCompletePanelFree.earnedMoneyText.text, Int("TotalEarnedMoney")));
 
         Free(8);
         Assert.Equal("CollectTrigger(Clone)", ArrowIndication.Instance.targetOBJ.name);
