@@ -22,16 +22,15 @@ public class MissionPanel : MonoBehaviour {
     }
 
     IEnumerator MessagePrint(string msg) {
-        // WaitForSeconds runs on scaled time, so with timeScale at 0 the per-letter waits below
-        // stall.
-        yield return new WaitForSeconds(0);
+        // The waits run on real time, so the message types out even with timeScale at 0.
+        yield return new WaitForSecondsRealtime(0);
         int j = msg.Length;
         // j counts down from Length to 0, revealing one more character each step; the last step
         // shows the full text.
         while (j >= 0) {
             message.text = msg.Substring(0, msg.Length - j);
             j--;
-            yield return new WaitForSeconds(.05f);
+            yield return new WaitForSecondsRealtime(.05f);
         }
     }
 }

@@ -48,8 +48,11 @@ public class PlayTests : GameTest
         Do("tap MissionPanel OkClick");
         Assert.True(!Shown("MissionPanel") && Truck.canControl && Game.timerCounter < timer);
 
+        // Paused as the level starts, the mission message still types out.
         Restart();
-        Level(5);
+        Do("tap SplashPanel OnStartClick", "wait 1", "tap SelectTruckPanel DriveClick", "wait 1", "tap ModeSelect1 OnLevelClick", "wait 1",
+            "tap SelectLevel_Panel SelectLevel 5", "wait 0.1", "tap GamePanel OnPauseClick", "wait 3");
+        Assert.True(Time.timeScale == 0 && Ui.messagePanel.message.text == "Follow The Checkpoint And Complete The Level !");
         Assert.False(Shown("City_CarAI1(Clone)"));
     }
 
