@@ -100,27 +100,27 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			}
 
 			StartCoroutine ("TrveledCall");
-		}
 	
-		// Star count 1 to 3 lights that many stars with star_Tex[0]; any other value leaves the
-		// textures as set in the scene.
-		if (PlayerPrefs.GetInt ("LevelStar" + GameManager.Instance.LevelNo) == 1) 
-		{
-			starImage [0].texture = star_Tex [0];
-			starImage [1].texture = star_Tex [1];
-			starImage [2].texture = star_Tex [1];
-		} 
-		else if (PlayerPrefs.GetInt ("LevelStar" + GameManager.Instance.LevelNo) == 2) 
-		{
-			starImage [0].texture = star_Tex [0];
-			starImage [1].texture = star_Tex [0];
-			starImage [2].texture = star_Tex [1];
-		} 
-		else if (PlayerPrefs.GetInt ("LevelStar" + GameManager.Instance.LevelNo) == 3) 
-		{
-			starImage [0].texture = star_Tex [0];
-			starImage [1].texture = star_Tex [0];
-			starImage [2].texture = star_Tex [0];
+			// Star count 1 to 3 lights that many stars with star_Tex[0]; any other value leaves the
+			// textures as set in the scene.
+			if (PlayerPrefs.GetInt ("LevelStar" + GameManager.Instance.LevelNo) == 1) 
+			{
+				starImage [0].texture = star_Tex [0];
+				starImage [1].texture = star_Tex [1];
+				starImage [2].texture = star_Tex [1];
+			} 
+			else if (PlayerPrefs.GetInt ("LevelStar" + GameManager.Instance.LevelNo) == 2) 
+			{
+				starImage [0].texture = star_Tex [0];
+				starImage [1].texture = star_Tex [0];
+				starImage [2].texture = star_Tex [1];
+			} 
+			else if (PlayerPrefs.GetInt ("LevelStar" + GameManager.Instance.LevelNo) == 3) 
+			{
+				starImage [0].texture = star_Tex [0];
+				starImage [1].texture = star_Tex [0];
+				starImage [2].texture = star_Tex [0];
+			}
 		}
 
 	}
