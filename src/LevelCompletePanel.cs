@@ -147,8 +147,8 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 	public void OnNextButtonClick()
 	{
 		UIManagerPlayArea.Instance.ClickSoundPlay();
-		// Advances the stored level; nothing here stops it going past 30.
-		PlayerPrefs.SetInt ("LevelNo", PlayerPrefs.GetInt ("LevelNo") + 1);
+		// Advances the stored level; past 25, as on the level screen, a random level 1 to 24 is played.
+		PlayerPrefs.SetInt ("LevelNo", PlayerPrefs.GetInt ("LevelNo") < 25 ? PlayerPrefs.GetInt ("LevelNo") + 1 : Random.Range (1, 25));
 		SceneManager.LoadScene ("Load");
 	}
 

@@ -155,6 +155,13 @@ public class PlayTests : GameTest
         Assert.Equal("Splash", Engine.scene);
         Assert.True(Shown("SplashPanel"));
         Assert.Equal(1, Int("RateClick"));
+
+        // Next after the last level plays one of the earlier levels.
+        Restart(("OneTimeCall123", 123), ("TotalLevelCompleted", 25));
+        Level(25);
+        Do(ToFinish);
+        Do("tap LevelCompletePanel OnNextButtonClick", "wait 1");
+        Assert.InRange(Game.LevelNo, 1, 24);
     }
 
     [Fact]
