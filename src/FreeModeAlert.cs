@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class FreeModeAlert : Singleton<UnlockTruckAlert> 
+public class FreeModeAlert : Singleton<FreeModeAlert> 
 {
     
 	public void OnAlertClose()

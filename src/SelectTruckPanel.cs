@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// Truck picker screen: shows one truck model at a time, cycles through them with wrap-around, and
 /// unlocks locked trucks for coins kept under the PlayerPrefs key "TotalEarnedMoney".
 /// </summary>
-public class SelectTruckPanel : Singleton<SettingPanel>
+public class SelectTruckPanel : Singleton<SelectTruckPanel>
 {
     /// <summary>
     /// Index i in this array pairs with PlayerPrefs key "Truck" + (i + 1) and with truckPrice[i],
