@@ -35,7 +35,7 @@ public partial class AICarDriving : MonoBehaviour
     public Transform PathGroup;
     public int currentObj;
     public bool IsRunnable;
-    int DefaultValue;
+    int firstWaypoint;
     float resetTime = 5;
     Vector3 myoldPostion;
     Quaternion myoldRotation;
@@ -71,7 +71,7 @@ public partial class AICarDriving : MonoBehaviour
         GetPath();
         MyLastPosition = transform.position;
 
-        DefaultValue = 0;
+        firstWaypoint = 0;
 
         // AccidentCheck starts only for cars that are runnable at spawn.
         if (IsRunnable)
@@ -259,7 +259,7 @@ public partial class AICarDriving : MonoBehaviour
         {
             transform.position = myoldPostion;
             transform.rotation = myoldRotation;
-            currentObj = DefaultValue;
+            currentObj = firstWaypoint;
             IsRunnable = true;
         }
     }
@@ -270,13 +270,13 @@ public partial class AICarDriving : MonoBehaviour
 
         // Only x and z count, rounded to 2 decimals. A move from 10.004 to 10.001 reads as 10.00
         // both times, so the car counts as stuck and is reset.
-        double dbtest1 = Math.Round(transform.position.x, 2);
-        double dbtest2 = Math.Round(transform.position.z, 2);
+        double x = Math.Round(transform.position.x, 2);
+        double z = Math.Round(transform.position.z, 2);
 
-        double Lasttest1 = Math.Round(MyLastPosition.x, 2);
-        double Lasttest2 = Math.Round(MyLastPosition.z, 2);
+        double lastX = Math.Round(MyLastPosition.x, 2);
+        double lastZ = Math.Round(MyLastPosition.z, 2);
 
-        if (Lasttest1 == dbtest1 && Lasttest2 == dbtest2)
+        if (lastX == x && lastZ == z)
         {
             ResetMe();
         }

@@ -56,7 +56,7 @@ public class GamePanel : Singleton<GamePanel>
         
 		UIManagerPlayArea.Instance.playAreaAlertAnimation.Play ("PauseIn");
 
-		StartCoroutine ("LevelSelectInPlay");
+		StartCoroutine ("FreezeAfterPauseIn");
 
 	}
 	/// <summary>
@@ -96,7 +96,7 @@ public class GamePanel : Singleton<GamePanel>
 		Debug.Log("CONFIRMATION - Negative response received");
 	}
 
-	IEnumerator LevelSelectInPlay()
+	IEnumerator FreezeAfterPauseIn()
 	{
 		// Freezing only after the clip ends keeps the animation from stalling at time scale 0.
 		yield return new WaitWhile (() => UIManagerPlayArea.Instance.playAreaAlertAnimation.IsPlaying ("PauseIn"));

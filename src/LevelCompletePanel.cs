@@ -35,7 +35,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 	private int Money5 = 500;
 	private int Money6 = 600;
 
-	private int earnedMoney;
+	private int totalCut;
 	private int FinalMoney;
 
 	public System.TimeSpan timeSpan;
@@ -53,49 +53,49 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 				moneyText.text = 100 + "$";
 				// Reward is base minus penalty times collisions, e.g. level 7 with 3 collisions
 				// pays 200 - 20*3 = 140; from 10 collisions on it pays nothing.
-				earnedMoney = Mathf.Min(cutMoney1 * GameManager.Instance.totalCollision, Money1);
-				earnedMoneyText.text = (Money1 - earnedMoney).ToString ();
-				FinalMoney = Money1 - earnedMoney;
+				totalCut = Mathf.Min(cutMoney1 * GameManager.Instance.totalCollision, Money1);
+				earnedMoneyText.text = (Money1 - totalCut).ToString ();
+				FinalMoney = Money1 - totalCut;
 				PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 			} 
 			else if (GameManager.Instance.LevelNo >= 6 && GameManager.Instance.LevelNo <= 10) 
 			{
 				moneyText.text = 200 + "$";
-				earnedMoney = Mathf.Min(cutMoney2 * GameManager.Instance.totalCollision, Money2);
-				earnedMoneyText.text = (Money2 - earnedMoney).ToString ();
-				FinalMoney = Money2 - earnedMoney;
+				totalCut = Mathf.Min(cutMoney2 * GameManager.Instance.totalCollision, Money2);
+				earnedMoneyText.text = (Money2 - totalCut).ToString ();
+				FinalMoney = Money2 - totalCut;
 				PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 			} 
 			else if (GameManager.Instance.LevelNo >= 11 && GameManager.Instance.LevelNo <= 15) 
 			{
 				moneyText.text = 300 + "$";
-				earnedMoney = Mathf.Min(cutMoney3 * GameManager.Instance.totalCollision, Money3);
-				earnedMoneyText.text = (Money3 - earnedMoney).ToString ();
-				FinalMoney = Money3 - earnedMoney;
+				totalCut = Mathf.Min(cutMoney3 * GameManager.Instance.totalCollision, Money3);
+				earnedMoneyText.text = (Money3 - totalCut).ToString ();
+				FinalMoney = Money3 - totalCut;
 				PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 			} 
 			else if (GameManager.Instance.LevelNo >= 16 && GameManager.Instance.LevelNo <= 20) 
 			{
 				moneyText.text = 400 + "$";
-				earnedMoney = Mathf.Min(cutMoney4 * GameManager.Instance.totalCollision, Money4);
-				earnedMoneyText.text = (Money4 - earnedMoney).ToString ();
-				FinalMoney = Money4 - earnedMoney;
+				totalCut = Mathf.Min(cutMoney4 * GameManager.Instance.totalCollision, Money4);
+				earnedMoneyText.text = (Money4 - totalCut).ToString ();
+				FinalMoney = Money4 - totalCut;
 				PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 			} 
 			else if (GameManager.Instance.LevelNo >= 21 && GameManager.Instance.LevelNo <= 25) 
 			{
 				moneyText.text = 500 + "$";
-				earnedMoney = Mathf.Min(cutMoney5 * GameManager.Instance.totalCollision, Money5);
-				earnedMoneyText.text = (Money5 - earnedMoney).ToString ();
-				FinalMoney = Money5 - earnedMoney;
+				totalCut = Mathf.Min(cutMoney5 * GameManager.Instance.totalCollision, Money5);
+				earnedMoneyText.text = (Money5 - totalCut).ToString ();
+				FinalMoney = Money5 - totalCut;
 				PlayerPrefs.SetInt ("TotalEarnedMoney", PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 			} 
 			else if (GameManager.Instance.LevelNo >= 26 && GameManager.Instance.LevelNo <= 30) 
 			{
 				moneyText.text = 600 + "$";
-				earnedMoney = Mathf.Min(cutMoney6 * GameManager.Instance.totalCollision, Money6);
-				earnedMoneyText.text = (Money6 - earnedMoney).ToString ();
-				FinalMoney = Money6 - earnedMoney;
+				totalCut = Mathf.Min(cutMoney6 * GameManager.Instance.totalCollision, Money6);
+				earnedMoneyText.text = (Money6 - totalCut).ToString ();
+				FinalMoney = Money6 - totalCut;
 				PlayerPrefs.SetInt ("TotalEarnedMoney", PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 			}
 

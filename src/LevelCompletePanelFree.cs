@@ -30,7 +30,7 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 	private int Money5 = 500;
 	private int Money6 = 600;
 
-	private int earnedMoney;
+	private int totalCut;
 	private int FinalMoney;
 
 	public System.TimeSpan timeSpan;
@@ -61,9 +61,9 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 					// Over the limit the whole elapsed time is charged, not just the overrun: 250
 					// seconds in band one pays 100 - (int)75 = 25, and from about 333 seconds on it
 					// pays nothing.
-					earnedMoney = Mathf.Min((int)(cutMoney1 * GameManager.Instance.timerCounter), Money1);
-					earnedMoneyText.text = (Money1 - earnedMoney).ToString ();
-					FinalMoney = Money1 - earnedMoney;
+					totalCut = Mathf.Min((int)(cutMoney1 * GameManager.Instance.timerCounter), Money1);
+					earnedMoneyText.text = (Money1 - totalCut).ToString ();
+					FinalMoney = Money1 - totalCut;
 					PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 				}
 				else
@@ -79,9 +79,9 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 			{
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = Mathf.Min((int)(cutMoney2 * GameManager.Instance.timerCounter), Money2);
-					earnedMoneyText.text = (Money2 - earnedMoney).ToString ();
-					FinalMoney = Money2 - earnedMoney;
+					totalCut = Mathf.Min((int)(cutMoney2 * GameManager.Instance.timerCounter), Money2);
+					earnedMoneyText.text = (Money2 - totalCut).ToString ();
+					FinalMoney = Money2 - totalCut;
 					PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 				}
 				else
@@ -95,9 +95,9 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 			{
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = Mathf.Min((int)(cutMoney3 * GameManager.Instance.timerCounter), Money3);
-					earnedMoneyText.text = (Money3 - earnedMoney).ToString ();
-					FinalMoney = Money3 - earnedMoney;
+					totalCut = Mathf.Min((int)(cutMoney3 * GameManager.Instance.timerCounter), Money3);
+					earnedMoneyText.text = (Money3 - totalCut).ToString ();
+					FinalMoney = Money3 - totalCut;
 					PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 				}
 				else
@@ -111,9 +111,9 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 			{
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = Mathf.Min((int)(cutMoney4 * GameManager.Instance.timerCounter), Money4);
-					earnedMoneyText.text = (Money4 - earnedMoney).ToString ();
-					FinalMoney = Money4 - earnedMoney;
+					totalCut = Mathf.Min((int)(cutMoney4 * GameManager.Instance.timerCounter), Money4);
+					earnedMoneyText.text = (Money4 - totalCut).ToString ();
+					FinalMoney = Money4 - totalCut;
 					PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 				}
 				else
@@ -127,9 +127,9 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 			{
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = Mathf.Min((int)(cutMoney5 * GameManager.Instance.timerCounter), Money5);
-					earnedMoneyText.text = (Money5 - earnedMoney).ToString ();
-					FinalMoney = Money5 - earnedMoney;
+					totalCut = Mathf.Min((int)(cutMoney5 * GameManager.Instance.timerCounter), Money5);
+					earnedMoneyText.text = (Money5 - totalCut).ToString ();
+					FinalMoney = Money5 - totalCut;
 					PlayerPrefs.SetInt ("TotalEarnedMoney", PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 				}
 				else
@@ -144,9 +144,9 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 
 				if (GameManager.Instance.timerCounter > GameManager.Instance.levelWiseTime [GameManager.Instance.LevelNo - 1]) 
 				{
-					earnedMoney = Mathf.Min((int)(cutMoney6 * GameManager.Instance.timerCounter), Money6);
-					earnedMoneyText.text = (Money6 - earnedMoney).ToString ();
-					FinalMoney = Money6 - earnedMoney;
+					totalCut = Mathf.Min((int)(cutMoney6 * GameManager.Instance.timerCounter), Money6);
+					earnedMoneyText.text = (Money6 - totalCut).ToString ();
+					FinalMoney = Money6 - totalCut;
 					PlayerPrefs.SetInt ("TotalEarnedMoney", PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 				}
 				else

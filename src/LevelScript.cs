@@ -14,8 +14,8 @@ public class LevelScript : MonoBehaviour {
         gameObject.GetComponent<Button>().onClick.AddListener(() => { gameObject.GetComponent<LevelScript>().Level_Click(); });
     }
 
-    public void UpdateStar(int temp) {
-        for (int j = 0; j < temp; j++) {
+    public void UpdateStar(int starCount) {
+        for (int j = 0; j < starCount; j++) {
             stars[j].texture = starTexture[1];
         }
     }

@@ -24,14 +24,14 @@ public partial class RotateCamera : MonoBehaviour {
 	public static bool press;
 	
 	void Update(){
-		FPS_1 ();
+		Orbit ();
 	}
 
 	/// <summary>
 	/// Drag with exactly one finger steers the orbit; with zero or two-plus touches the camera
 	/// drifts around at rotatespeed degrees per second instead.
 	/// </summary>
-	private void FPS_1(){
+	private void Orbit(){
 
 		if (((Input.touchCount > 0) && (Input.touchCount < 2))) {
 			if (Input.GetTouch (0).phase == TouchPhase.Moved && UIManager.Instance.canControlCamera) {

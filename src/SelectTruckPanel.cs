@@ -244,10 +244,10 @@ public class SelectTruckPanel : Singleton<SelectTruckPanel>
         }
         else
         {
-            int tempValue = PlayerPrefs.GetInt("TotalEarnedMoney");
-            tempValue = tempValue - truckPrice[truckModelIndex];
-            PlayerPrefs.SetInt("TotalEarnedMoney", tempValue);
-            moneyText.text = tempValue.ToString();
+            int balance = PlayerPrefs.GetInt("TotalEarnedMoney");
+            balance = balance - truckPrice[truckModelIndex];
+            PlayerPrefs.SetInt("TotalEarnedMoney", balance);
+            moneyText.text = balance.ToString();
 
             lockImage.gameObject.SetActive(false);
             buyImage.gameObject.SetActive(false);
@@ -287,14 +287,14 @@ public class SelectTruckPanel : Singleton<SelectTruckPanel>
     }
 
     /// <summary>
-    /// Shows only the model at index temp and sets the lock overlay and price from that truck's
-    /// ownership key.
+    /// Shows only the model at the given index and sets the lock overlay and price from that
+    /// truck's ownership key.
     /// </summary>
-    void checkSelectedTruck(int temp)
+    void checkSelectedTruck(int index)
     {
         for (int i = 0; i < TruckModel.Length; i++)
         {
-            if (i == temp)
+            if (i == index)
             {
                 TruckModel[i].SetActive(true);
 

@@ -22,7 +22,7 @@ public class SnapScrolling : MonoBehaviour {
 	private RectTransform contentRect;
 	private Vector2 contentVector;
 
-	private int temp;
+	private int levelsUnlocked;
 	private bool isScrolling;
 
 	public static SnapScrolling instance;
@@ -42,7 +42,7 @@ public class SnapScrolling : MonoBehaviour {
 
 		// Levels with an index below this count count as finished. With a value of 3, levels 1 to
 		// 3 show their art and stars and the rest stay locked.
-		temp = PlayerPrefs.GetInt("TotalLevelCompleted");
+		levelsUnlocked = PlayerPrefs.GetInt("TotalLevelCompleted");
 
 		for (int i = 0; i < totalButtons; i++)
 		{
@@ -52,7 +52,7 @@ public class SnapScrolling : MonoBehaviour {
 			instButtons [i].name = (i + 1).ToString();
 			level.levelNo.text = (i + 1).ToString();
 
-			if(i < temp)
+			if(i < levelsUnlocked)
 			{
 				string key = "LevelStar" + (i+1);
 				int stars = PlayerPrefs.GetInt(key);
@@ -194,13 +194,13 @@ public class SnapScrolling : MonoBehaviour {
 
 		// Below a speed of 400, inertia is cut and the snap takes over. Above it, the fling is
 		// left to slow down by itself first.
-		float y = Mathf.Abs(scrollRect.velocity.x);
-		if(y < 400 && !isScrolling)
+		float speed = Mathf.Abs(scrollRect.velocity.x);
+		if(speed < 400 && !isScrolling)
 		{
 			scrollRect.inertia = false;
 		}
 
-		if(isScrolling || y > 400)
+		if(isScrolling || speed > 400)
 			return;
 
 

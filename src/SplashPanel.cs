@@ -102,13 +102,14 @@ public class SplashPanel : Singleton<SplashPanel>
         bg.Play("MarketingClose");
     }
     /// <summary>
-    /// Shows only the truck at index temp; a value outside the array leaves every model hidden.
+    /// Shows only the truck at the given index; a value outside the array leaves every model
+    /// hidden.
     /// </summary>
-    void checkSelectedTruck(int temp)
+    void checkSelectedTruck(int index)
     {
         for (int i = 0; i < TruckModel.Length; i++)
         {
-            if (i == temp)
+            if (i == index)
             {
                 TruckModel[i].SetActive(true);
             }
