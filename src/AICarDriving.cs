@@ -53,13 +53,11 @@ public partial class AICarDriving : MonoBehaviour
         // Cars with other names keep the PathGroup set in the inspector.
         if (this.gameObject.name == "City_CarAI1(Clone)" || this.gameObject.name == "City_CarAI4(Clone)" || this.gameObject.name == "City_CarAI5(Clone)")
         {
-            GameObject obj = GameObject.Find("Waypoints Container1");
-            PathGroup = obj.transform;
+            PathGroup = GameObject.Find("Waypoints Container1").transform;
         }
         else if (this.gameObject.name == "City_CarAI2(Clone)" || this.gameObject.name == "City_CarAI3(Clone)")
         {
-            GameObject obj = GameObject.Find("Waypoints Container2");
-            PathGroup = obj.transform;
+            PathGroup = GameObject.Find("Waypoints Container2").transform;
         }
 
         myoldPostion = transform.position;

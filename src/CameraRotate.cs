@@ -41,8 +41,7 @@ public partial class CameraRotate : MonoBehaviour
         {
             RCC_CameraConfig.Instance.distance = 0.0f;
             RCC_CameraConfig.Instance.height = 12.0f;
-            RCC_Camera currentCamera = RCC_SceneManager.Instance.activePlayerCamera;
-            currentCamera.TPSPitchAngle = 90;
+            RCC_SceneManager.Instance.activePlayerCamera.TPSPitchAngle = 90;
             RCC_CameraConfig.Instance.StartCoroutine("CallWait");
             RCC_Camera.Instance.GetPlayerCar();
             isTrigger = false;

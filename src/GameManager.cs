@@ -431,7 +431,7 @@ public partial class GameManager : Singleton<GameManager>
         {
             for (int i = 0; i < AllAICar.Length; i++)
             {
-                var go = GameObject.Instantiate(AllAICar[i]);
+                GameObject.Instantiate(AllAICar[i]);
             }
         }
 
@@ -509,7 +509,7 @@ public partial class GameManager : Singleton<GameManager>
         {
             for (int i = 0; i < AllAICar.Length; i++)
             {
-                var go = GameObject.Instantiate(AllAICar[i]);
+                GameObject.Instantiate(AllAICar[i]);
             }
         }
         StartCoroutine("MessageCorutain");

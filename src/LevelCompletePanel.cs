@@ -164,8 +164,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 	{
 		// Shows double, but only adds FinalMoney once more since the first half was paid in
 		// OnEnable.
-		int money = FinalMoney*2 ;
-		earnedMoneyText.text = money.ToString();
+		earnedMoneyText.text = (FinalMoney * 2).ToString();
 		PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 	}
 

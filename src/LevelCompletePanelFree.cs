@@ -200,8 +200,7 @@ public class LevelCompletePanelFree : Singleton<LevelCompletePanelFree>
 	{
 		// Displays twice the reward while adding one more FinalMoney, which together with the
 		// OnEnable payment makes double.
-		int money = FinalMoney*2 ;
-		earnedMoneyText.text = money.ToString();
+		earnedMoneyText.text = (FinalMoney * 2).ToString();
 		PlayerPrefs.SetInt ("TotalEarnedMoney",PlayerPrefs.GetInt ("TotalEarnedMoney") + FinalMoney);
 	}
 

@@ -113,8 +113,7 @@ public class PausePanel : Singleton<PausePanel> {
     }
 
     void ControlCheck() {
-        int n = PlayerPrefs.GetInt("ControlSelected");
-        OnControlClick(n);
+        OnControlClick(PlayerPrefs.GetInt("ControlSelected"));
     }
 
     void SoundCheck() {

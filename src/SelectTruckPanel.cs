@@ -104,13 +104,11 @@ public class SelectTruckPanel : Singleton<SelectTruckPanel>
     {
         // Uses the touch only for its phase; the ray is built from Input.mousePosition, which
         // Unity maps to the primary touch on mobile.
-        int count = Input.touchCount;
-        if (count > 0)
+        if (Input.touchCount > 0)
         {
             ////  oter game link
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
-                Touch touch = Input.GetTouch(0);
                 RaycastHit hit;
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(ray, out hit))

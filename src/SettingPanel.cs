@@ -95,8 +95,7 @@ public class SettingPanel : Singleton<SettingPanel>
 
     void ControlCheck()
     {
-        int key = PlayerPrefs.GetInt("ControlSelected");
-        OnControlClick(key);
+        OnControlClick(PlayerPrefs.GetInt("ControlSelected"));
     }
     void SoundCheck()
     {

@@ -54,10 +54,7 @@ public class SnapScrolling : MonoBehaviour {
 
 			if(i < levelsUnlocked)
 			{
-				string key = "LevelStar" + (i+1);
-				int stars = PlayerPrefs.GetInt(key);
-
-				level.UpdateStar(stars);
+				level.UpdateStar(PlayerPrefs.GetInt("LevelStar" + (i+1)));
 				level.BG.texture = bgTexture[i];
 				level.lockImage.gameObject.SetActive(false);
 			}

@@ -56,8 +56,7 @@ public class TruckConnected : MonoBehaviour
             // 3, pitch 7.
             RCC_CameraConfig.Instance.distance = 11.0f;
             RCC_CameraConfig.Instance.height = 3.0f;
-            RCC_Camera currentCamera = RCC_SceneManager.Instance.activePlayerCamera;
-            currentCamera.TPSPitchAngle = 7;
+            RCC_SceneManager.Instance.activePlayerCamera.TPSPitchAngle = 7;
             RCC_CameraConfig.Instance.StartCoroutine("CallWait");
             RCC_Camera.Instance.GetPlayerCar();
             // Skipped in mode 1, where the arrow destroys itself.
