@@ -24,7 +24,7 @@ public partial class CameraRotate : MonoBehaviour
         }
     
         else
-        gameObject.transform.position = new Vector3(0, 0, 0);
+        gameObject.transform.position = Vector3.zero;
     }
    
     // Update is called once per frame

@@ -50,7 +50,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			// Levels outside 1 to 30 pay nothing and leave the texts unchanged.
 			if (GameManager.Instance.LevelNo >= 1 && GameManager.Instance.LevelNo <= 5) 
 			{
-				moneyText.text = 100 + "$";
+				moneyText.text = Money1 + "$";
 				// Reward is base minus penalty times collisions, e.g. level 7 with 3 collisions
 				// pays 200 - 20*3 = 140; from 10 collisions on it pays nothing.
 				totalCut = Mathf.Min(cutMoney1 * GameManager.Instance.totalCollision, Money1);
@@ -60,7 +60,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			} 
 			else if (GameManager.Instance.LevelNo >= 6 && GameManager.Instance.LevelNo <= 10) 
 			{
-				moneyText.text = 200 + "$";
+				moneyText.text = Money2 + "$";
 				totalCut = Mathf.Min(cutMoney2 * GameManager.Instance.totalCollision, Money2);
 				earnedMoneyText.text = (Money2 - totalCut).ToString ();
 				FinalMoney = Money2 - totalCut;
@@ -68,7 +68,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			} 
 			else if (GameManager.Instance.LevelNo >= 11 && GameManager.Instance.LevelNo <= 15) 
 			{
-				moneyText.text = 300 + "$";
+				moneyText.text = Money3 + "$";
 				totalCut = Mathf.Min(cutMoney3 * GameManager.Instance.totalCollision, Money3);
 				earnedMoneyText.text = (Money3 - totalCut).ToString ();
 				FinalMoney = Money3 - totalCut;
@@ -76,7 +76,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			} 
 			else if (GameManager.Instance.LevelNo >= 16 && GameManager.Instance.LevelNo <= 20) 
 			{
-				moneyText.text = 400 + "$";
+				moneyText.text = Money4 + "$";
 				totalCut = Mathf.Min(cutMoney4 * GameManager.Instance.totalCollision, Money4);
 				earnedMoneyText.text = (Money4 - totalCut).ToString ();
 				FinalMoney = Money4 - totalCut;
@@ -84,7 +84,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			} 
 			else if (GameManager.Instance.LevelNo >= 21 && GameManager.Instance.LevelNo <= 25) 
 			{
-				moneyText.text = 500 + "$";
+				moneyText.text = Money5 + "$";
 				totalCut = Mathf.Min(cutMoney5 * GameManager.Instance.totalCollision, Money5);
 				earnedMoneyText.text = (Money5 - totalCut).ToString ();
 				FinalMoney = Money5 - totalCut;
@@ -92,7 +92,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel>
 			} 
 			else if (GameManager.Instance.LevelNo >= 26 && GameManager.Instance.LevelNo <= 30) 
 			{
-				moneyText.text = 600 + "$";
+				moneyText.text = Money6 + "$";
 				totalCut = Mathf.Min(cutMoney6 * GameManager.Instance.totalCollision, Money6);
 				earnedMoneyText.text = (Money6 - totalCut).ToString ();
 				FinalMoney = Money6 - totalCut;
