@@ -305,7 +305,7 @@ public partial class AICarDriving : MonoBehaviour
     {
         if (!isRewinding)
         {
-            if (other.GetComponent<Collider>().CompareTag("Player") || other.GetComponent<Collider>().CompareTag("AICar"))
+            if (other.CompareTag("Player") || other.CompareTag("AICar"))
             {
                 IsRunnable = false;
                 brakeCar();
@@ -314,7 +314,7 @@ public partial class AICarDriving : MonoBehaviour
     }
     public void OnTriggerExit(Collider other)
     {
-        if (other.GetComponent<Collider>().CompareTag("Player") || other.GetComponent<Collider>().CompareTag("AICar"))
+        if (other.CompareTag("Player") || other.CompareTag("AICar"))
         {
             if (!isRewinding)
             {

@@ -55,7 +55,7 @@ public class CollectTrigger : MonoBehaviour
             isOneTime = false;
             Debug.Log(other.gameObject.tag);
             UIManagerPlayArea.Instance.goodsLoadPanel.Open();
-            UIManagerPlayArea.Instance.goodsLoadPanel.GetComponent<LoadPanel>().StartCoroutine("FillLoading");
+            UIManagerPlayArea.Instance.goodsLoadPanel.StartCoroutine("FillLoading");
         }
     }
 }

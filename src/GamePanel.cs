@@ -28,7 +28,7 @@ public class GamePanel : Singleton<GamePanel>
 		// Pressing Return moves movingObj by 1000 on every axis over 3 units of time.
 		if(Input.GetKeyDown(KeyCode.Return))
 		{
-			Singleton<Utility>.Instance.MoveObject (movingObj, Vector3.one * 1000f, 3f);
+			Utility.Instance.MoveObject (movingObj, Vector3.one * 1000f, 3f);
 		}
 	}
     

@@ -11,7 +11,7 @@ public class LevelScript : MonoBehaviour {
 
     void Start() {
         // Clicks route to this object's own Level_Click.
-        gameObject.GetComponent<Button>().onClick.AddListener(() => { gameObject.GetComponent<LevelScript>().Level_Click(); });
+        gameObject.GetComponent<Button>().onClick.AddListener(() => { Level_Click(); });
     }
 
     public void UpdateStar(int starCount) {
