@@ -403,9 +403,7 @@ public partial class GameManager : Singleton<GameManager>
         goodsObject = Instantiate(Resources.Load("FreeMode/LevelLoad" + LevelNo), Vector3.zero, Quaternion.identity) as GameObject;
         // Loaded goods are parented to the trolly so they move with it.
         goodsObject.transform.parent = playerTrolly.transform;
-        // This reads the levelNo field; in free mode it holds the same value as LevelNo because
-        // the property sets the field.
-        if (levelNo >= 6 && LevelNo <= 10)
+        if (LevelNo >= 6 && LevelNo <= 10)
         {
             goodsObject.SetActive(false);
             sideWayFance = GameObject.Find("Level" + LevelNo + "Fance");
@@ -484,7 +482,7 @@ public partial class GameManager : Singleton<GameManager>
         activeDeactiveCheckPoint();
         goodsObject = Instantiate(Resources.Load("LevelMode/LevelLoad" + LevelNo), Vector3.zero, Quaternion.identity) as GameObject;
         goodsObject.transform.parent = playerTrolly.transform;
-        if (levelNo >= 6 && LevelNo <= 10)
+        if (LevelNo >= 6 && LevelNo <= 10)
         {
             goodsObject.SetActive(false);
             sideWayFance = GameObject.Find("Level" + LevelNo + "Fance");
