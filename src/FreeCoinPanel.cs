@@ -68,17 +68,17 @@ public class FreeCoinPanel : Singleton<FreeCoinPanel>
 	/// </summary>
 	private bool CheckPackageAppIsPresent(string package)
 	{
-		AndroidJavaClass up = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject> ("currentActivity");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
 
-		AndroidJavaObject packageManager = ca.Call<AndroidJavaObject> ("getPackageManager");
+		AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject> ("getPackageManager");
 		AndroidJavaObject appList = packageManager.Call<AndroidJavaObject> ("getInstalledPackages", 0);
 		int num = appList.Call<int> ("size");
 		for (int i = 0; i < num; i++)
 		{
 			AndroidJavaObject appInfo = appList.Call<AndroidJavaObject> ("get", i);
-			string packageNew = appInfo.Get<string> ("packageName");
-			if (packageNew.CompareTo (package) == 0)
+			string packageName = appInfo.Get<string> ("packageName");
+			if (packageName.CompareTo (package) == 0)
 			{
 				return true;
 			}
